@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Ad display interval is set either by time or by a count.
+/// </summary>
+public enum eADS_DISPLAY_INTERVAL_TYPE
+{
+    TimeDelay = 0,
+    Counter
+}
+
+/// <summary>
+/// DONT CHANGE THIS ORDER
+/// </summary>
+public enum eEXTERNAL_BackGround_FullAds
+{
+    Activate = 0,
+    Deactivate
+}
+
+/// <summary>
+/// DONT CHANGE THIS ORDER
+/// </summary>
+public enum eEXTERNAL_Build_Type
+{
+    Free = 0,
+    Premium,
+    Custom
+}
+
+/// <summary>
+/// DONT CHANGE THIS ORDER
+/// </summary>
+public enum eEXTERNAL_REQ_TYPE
+{
+    Initialize = 0,
+    GetInAppData,
+    InAppConsumable,
+    InAppNonConsumable,
+    Show_Banner_Top_Ads,
+    Show_Banner_Bottom_Ads,
+    Show_FullScreen_Ads,
+    Hide_FullScreen_Ads,
+    Hide_Banner_Ads,
+    Show_Video_Ads,
+    Send_Score,
+    Send_Achievement,
+    Send_Flurry,
+    Show_Score,
+    Show_Achievement,
+    RateApplication,
+    ShowPopup,
+    LikeOnFacebook,
+    ShareOnTwitter,
+    MoreGames,
+    ApplicationQuit,
+    ShareScreen,
+    StartLoadingScreen,
+    StopLoadingScreen,
+    GoogleAnalyticsScreen,
+    GoogleAnalyticsEvent,
+    ShareScore,
+    sendLiveTileNotify
+}

@@ -49,7 +49,7 @@ public class ChallengeListScreenGUIItemsManager : ScrollAndPaging
 			}
 			
 			
-			else if(ChallengerStatus.instance.challengerData[i].challengerstat == ChallengerStatus.challengerStatusData.challengerStat.notDefeated)
+			else if(ChallengerStatus.instance.challengerData[i].challengerstat == ChallengerStatus.challengerStatusData.challengerStat.invincible)
 			{
 				LockedChallenger[i]._gLockedImageObj.SetActive(true);
 			}
@@ -102,9 +102,9 @@ public class ChallengeListScreenGUIItemsManager : ScrollAndPaging
 
 	private void startChallengeGame(int i)
 	{
-		// Any status except notDefeated can be played, which matches the unlocked display set up
+		// Any status except invincible can be played, which matches the unlocked display set up
 		// in Start.
-		if(ChallengerStatus.instance.challengerData[i-1].challengerstat != ChallengerStatus.challengerStatusData.challengerStat.notDefeated)	
+		if(ChallengerStatus.instance.challengerData[i-1].challengerstat != ChallengerStatus.challengerStatusData.challengerStat.invincible)	
 		{
 			string _challengerName = ChallengerStatus.instance.challengerData[i - 1].AIName;
 			int _isetValue = ChallengerStatus.instance.challengerData[i - 1]._iSetValue;

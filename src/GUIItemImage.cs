@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An image item drawn with a GUITexture.
+/// </summary>
+public class GUIItemImage : GUIItem
+{
+}

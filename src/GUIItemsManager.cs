@@ -87,7 +87,7 @@ public class GUIItemsManager : MonoBehaviour
     {
         while (true)
         {
-            if (Input.GetKeyDown(KeyCode.Escape) && takesInput && (meState == eGUI_ITEMS_MANAGER_STATE.Enter || meState == eGUI_ITEMS_MANAGER_STATE.Settled))
+            if (Input.GetKeyDown(KeyCode.Escape) && takesInput && meState == eGUI_ITEMS_MANAGER_STATE.Settled)
                 OnBackButton();
             yield return null;
         }

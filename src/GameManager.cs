@@ -253,14 +253,22 @@ public class GameManager : MonoBehaviour
             switch (requestedID)
             {
                 case "1":
+                    PlayerScript.instance.CoinValueCalulation(2000, PlayerScript.eMatematicalOperation.Addition);
                     break;
                 case "2":
+                    PlayerScript.instance.CoinValueCalulation(5000, PlayerScript.eMatematicalOperation.Addition);
                     break;
                 case "3":
+                    PlayerScript.instance.CoinValueCalulation(12000, PlayerScript.eMatematicalOperation.Addition);
                     break;
                 case "4":
+                    PlayerScript.instance.CoinValueCalulation(25000, PlayerScript.eMatematicalOperation.Addition);
                     break;
                 case "5":
+                    PlayerScript.instance.CoinValueCalulation(75000, PlayerScript.eMatematicalOperation.Addition);
+                    break;
+                case "6":
+                    PlayerScript.instance.CoinValueCalulation(60000, PlayerScript.eMatematicalOperation.Addition);
                     break;
             }
         }
@@ -269,7 +277,7 @@ public class GameManager : MonoBehaviour
             switch (requestedID)
             {
                 case "1":
-                    scrDataSaveDevice.saveIntDataInDevice("IsAdsRemoved", 1);
+                    scrDataSaveDevice.saveIntDataInDevice("isADSRemoved", 1);
                     // The button is hidden only while the home screen instance exists, because
                     // Find returns null otherwise.
                     if (GameObject.Find("HomeScreenButton(Clone)") != null)
@@ -306,6 +314,9 @@ public class GameManager : MonoBehaviour
                 break;
             case 5:
                 ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.InAppConsumable, "5", ItemPurchase);
+                break;
+            case 6:
+                ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.InAppConsumable, "6", ItemPurchase);
                 break;
             default:
                 break;

@@ -47,7 +47,7 @@ public class HomeScrenGUIItemsManager : GUIItemsManager
         { 
             case eEXTERNAL_Build_Type.Free:
 
-                if (DataSaveDevice.instance.getIntDataFromDevice("IsAdsRemoved") == 1)
+                if (DataSaveDevice.instance.getIntDataFromDevice("isADSRemoved") == 1)
                 {
                     RemoveAdsButton.SetActive(false);
                 }

@@ -46,9 +46,8 @@ public class PlayerScript : MonoBehaviour
         {
             scrDataSaveDevice.saveIntDataInDevice("TotalCoin", TotalCoin);
             scrDataSaveDevice.saveIntDataInDevice("PlayerImageIndex", PlayerProfilePicIndex);
-            // This key is "isAdsRemoved" with a lowercase i, which is a different PlayerPrefs key
-            // from the "IsAdsRemoved" set on purchase.
-            scrDataSaveDevice.saveIntDataInDevice("isAdsRemoved", 0);
+            // Ads start not removed; the Remove Ads purchase sets "isADSRemoved" to 1.
+            scrDataSaveDevice.saveIntDataInDevice("isADSRemoved", 0);
         }
         else if (scrDataSaveDevice.firstTime == 1)
         {

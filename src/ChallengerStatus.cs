@@ -96,12 +96,13 @@ public class ChallengerStatus : MonoBehaviour
             int nextIndex = _iselectedChallengerIndex;
             nextIndex += 1;
             challengerData[_iselectedChallengerIndex].challengerstat = challengerStatusData.challengerStat.defeated;
-            // Needs a following slot: winning against the last challenger in firstTimeWin state
-            // indexes past the end of the array.
-            challengerData[nextIndex].challengerstat = challengerStatusData.challengerStat.firstTimeWin;
-
             _dataSavedevice.saveDataInDevice("challengerData.challengerstat" + _iselectedChallengerIndex + "", 1 + "");
-            _dataSavedevice.saveDataInDevice("challengerData.challengerstat" + nextIndex + "", 2 + "");
+            // The last challenger has no following slot to unlock.
+            if (nextIndex < challengerData.Length)
+            {
+                challengerData[nextIndex].challengerstat = challengerStatusData.challengerStat.firstTimeWin;
+                _dataSavedevice.saveDataInDevice("challengerData.challengerstat" + nextIndex + "", 2 + "");
+            }
         }
 
         #region Achievement Related Codes
@@ -152,7 +153,7 @@ public class ChallengerStatus : MonoBehaviour
             ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Achievement, "9", null);
             _dataSavedevice.saveIntDataInDevice("ninechallengewin", 1);
         }
-        else if (_dataSavedevice.getIntDataFromDevice("tenthchallengewin") != 1 && _iselectedChallengerIndex == 10)
+        else if (_dataSavedevice.getIntDataFromDevice("tenthchallengewin") != 1 && _iselectedChallengerIndex == 9)
         {
             ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Achievement, "10", null);
             _dataSavedevice.saveIntDataInDevice("tenthchallengewin", 1);

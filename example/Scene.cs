@@ -71,6 +71,7 @@ public static class Scene
         GameObject challenge = ChallengeScreen(scrollCamera);
         GameObject shop = ShopScreen(scrollCamera);
         GameObject setting = SettingScreen();
+        GameObject avatar = AvatarSelectionScreen();
         GameObject vs = PlayerVsAIScreen();
         GameObject gameArea = GameAreaScreen("GameAreaScreen", false);
         GameObject gameAreaAids = GameAreaScreen("GameAreaScreenAids", true);
@@ -93,7 +94,7 @@ public static class Scene
 
         GameObject mainManagerObj = Obj("MainScreenManager");
         ScreenManager mainManager = Manager(mainManagerObj, "mainManager", "LoadingScreen",
-            loading, home, challenge, shop, setting, vs, gameArea, gameAreaAids, pause);
+            loading, home, challenge, shop, setting, avatar, vs, gameArea, gameAreaAids, pause);
         GameObject popUpManagerObj = Obj("PopUpScreenManager");
         ScreenManager popUpManager = Manager(popUpManagerObj, "ScorePopManager", "", win, lose, matchPoint);
 
@@ -441,6 +442,16 @@ public static class Scene
         Text(s, "SfxLabel", 0.3f, 0.4f, "Effects");
         Button(s, "Sfx_1", 0.5f, 0.4f, 120, 48);
         Button(s, "Sfx_0", 0.7f, 0.4f, 120, 48);
+        return Prefab(s);
+    }
+
+    static GameObject AvatarSelectionScreen()
+    {
+        GameObject s = Screen<AvatarSelectionScreenGUIItemsManager>("AvatarSelectionScreen");
+        Text(s, "Title", 0.5f, 0.9f, "Choose your player");
+        Button(s, "BackButton", 0.1f, 0.92f);
+        for (int i = 0; i < AvatarNames.Length; i++)
+            Button(s, "Avatar" + (i + 1), 0.2f + 0.2f * i, 0.5f, 140, 140).guiTexture.texture = Tex(AvatarNames[i]);
         return Prefab(s);
     }
 

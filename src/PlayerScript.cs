@@ -48,11 +48,16 @@ public class PlayerScript : MonoBehaviour
             scrDataSaveDevice.saveIntDataInDevice("PlayerImageIndex", PlayerProfilePicIndex);
             // Ads start not removed; the Remove Ads purchase sets "isADSRemoved" to 1.
             scrDataSaveDevice.saveIntDataInDevice("isADSRemoved", 0);
+            SavePaddleStatus();
         }
         else if (scrDataSaveDevice.firstTime == 1)
         {
             TotalCoin = scrDataSaveDevice.getIntDataFromDevice("TotalCoin");
             PlayerProfilePicIndex = scrDataSaveDevice.getIntDataFromDevice("PlayerImageIndex");
+            for (int i = 0; i < PlayerRacketProperties.Length; i++)
+            {
+                PlayerRacketProperties[i].eStatusType = (PlayerRacket.eStatus)scrDataSaveDevice.getIntDataFromDevice("PaddleStatus" + i);
+            }
         }
         setPlayerImage(PlayerProfilePicIndex);
     }
@@ -94,6 +99,14 @@ public class PlayerScript : MonoBehaviour
         scrDataSaveDevice.saveIntDataInDevice("PlayerImageIndex", currentImageIndex);
     }
     
+    public void SavePaddleStatus()
+    {
+        for (int i = 0; i < PlayerRacketProperties.Length; i++)
+        {
+            scrDataSaveDevice.saveIntDataInDevice("PaddleStatus" + i, (int)PlayerRacketProperties[i].eStatusType);
+        }
+    }
+
     public Texture GetPlayerImage()
     {
         return mtPlayerImage;

@@ -28,24 +28,28 @@ public class SettingsScreenGUIItemsManager : GUIItemsManager
 			 	// 0 and 1 are the two states of the music toggle; Sfx_0 and Sfx_1 do the same for
 			 	// effects.
 			 	SoundManager.instance.setSoundToggle(0);
+				DataSaveDevice.instance.saveDataInDevice("SoundValue", item.name);
 				SoundManager.instance.ButonClickEvent();
 				
 			}
 			else if(item.name == "Sound_1")
 			{
 			 	SoundManager.instance.setSoundToggle(1);
+				DataSaveDevice.instance.saveDataInDevice("SoundValue", item.name);
 				SoundManager.instance.ButonClickEvent();
 				
 			}
 			else if(item.name == "Sfx_0")
 			{
 			 	SoundManager.instance.setSfxToggle(0);
+				DataSaveDevice.instance.saveDataInDevice("SfxValue", item.name);
 				SoundManager.instance.ButonClickEvent();
 				
 			}
 			else if(item.name == "Sfx_1")
 			{
 			 	SoundManager.instance.setSfxToggle(1);
+				DataSaveDevice.instance.saveDataInDevice("SfxValue", item.name);
 				SoundManager.instance.ButonClickEvent();
 				
 			}

@@ -10,8 +10,7 @@ public class ShopPlayerScrollGUIItemManager : ScrollAndPaging
 	void Start()
 	{
 		InitScroll();
-
-
+		updatePaddleTexts();
 	}
 	
 	/// <summary>
@@ -52,8 +51,44 @@ public class ShopPlayerScrollGUIItemManager : ScrollAndPaging
 	{
 	}
 
+	/// <summary>
+	/// A locked paddle is bought when the coins cover its price; a purchased one becomes the active
+	/// paddle and sets the player's speed and power.
+	/// </summary>
 	private void getbuttonClick(int i)
 	{
+		PlayerScript player = PlayerScript.instance;
+		PlayerScript.PlayerRacket racket = player.PlayerRacketProperties[i];
+		if(racket.eStatusType == PlayerScript.PlayerRacket.eStatus.locked && player.TotalCoin >= racket.CostPrice)
+		{
+			player.CoinValueCalulation(racket.CostPrice, PlayerScript.eMatematicalOperation.Substraction);
+			racket.eStatusType = PlayerScript.PlayerRacket.eStatus.purchased;
+		}
+		else if(racket.eStatusType == PlayerScript.PlayerRacket.eStatus.purchased)
+		{
+			foreach(PlayerScript.PlayerRacket other in player.PlayerRacketProperties)
+			{
+				if(other.eStatusType == PlayerScript.PlayerRacket.eStatus.active)
+					other.eStatusType = PlayerScript.PlayerRacket.eStatus.purchased;
+			}
+			racket.eStatusType = PlayerScript.PlayerRacket.eStatus.active;
+			player.SpeedFactor = racket.Speed;
+			player.PowerFactor = racket.Power;
+		}
+		player.SavePaddleStatus();
+		updatePaddleTexts();
+		TextManager.instance.scoreUpdation();
+	}
+
+	private void updatePaddleTexts()
+	{
+		string[] stateText = {"Buy", "Select", "Selected"};
+		for(int i = 0; i < BuyButtonText.Length; i++)
+		{
+			PlayerScript.PlayerRacket racket = PlayerScript.instance.PlayerRacketProperties[i];
+			BuyButtonText[i].guiText.text = stateText[(int)racket.eStatusType];
+			requiredCoinText[i].guiText.text = racket.CostPrice.ToString();
+		}
 	}
 		
 }

@@ -21,6 +21,8 @@ public class ShopScreenGUIItemsManager : GUIItemsManager
 		setAsTabButton("ShopStadiumButton");
 		setTabButtonActive(0, true);
 		setTabButtonActive(1, false);
+		// The coin text shows the current total from the start, not only after a purchase.
+		GetComponent<TextManager>().scoreUpdation();
 		ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Banner_Bottom_Ads,string.Empty);
 	}
 

@@ -180,7 +180,7 @@ public static class Scene
         bg.cameraMain = MainCamera;
 
         ui.userControlLayer = 1 << SwipeLayer;
-        ui.speed = 4f;
+        ui.speed = 10f;
         ui.angleAlphaLob = 30f;
         ui.angleAlphaServe = 7f;
         ui.angleAlphaDrop = 25f;
@@ -213,9 +213,9 @@ public static class Scene
         GameObject plane = Obj("HiddenPlane");
         plane.tag = "HiddenPlane";
         plane.layer = SwipeLayer;
-        plane.transform.position = new Vector3(0, 1f, -6f);
+        plane.transform.position = new Vector3(0, 1f, -5.75f);
         BoxCollider planeBox = plane.AddComponent<BoxCollider>();
-        planeBox.size = new Vector3(30f, 0.1f, 12f);
+        planeBox.size = new Vector3(30f, 0.1f, 12.5f);   // up to the wall: no ray slips between
         planeBox.isTrigger = true;
 
         GameObject wall = Obj("SwipeWall");
@@ -242,7 +242,7 @@ public static class Scene
         body.isKinematic = true;
         body.useGravity = false;
         trainingBallScript script = ball.AddComponent<trainingBallScript>();
-        script.limitpointX = 5f;
+        script.limitpointX = 4.25f;
         script.limitPointY = 0.2f;
         script.expectedHightPos = new[] { 0.8f, 1.1f, 1.4f, 1.7f, 2.0f };
         script.texturePrefab = dropMark;
@@ -254,7 +254,7 @@ public static class Scene
     {
         GameObject ai = Obj("AIPlayer");
         ai.tag = "AI";
-        ai.transform.position = new Vector3(0, 1.3f, 19.5f);
+        ai.transform.position = new Vector3(0, 1.3f, 21f);
         BoxCollider reach = ai.AddComponent<BoxCollider>();
         reach.size = new Vector3(2.5f, 2.6f, 1.5f);
         reach.isTrigger = true;
@@ -264,7 +264,7 @@ public static class Scene
         GameObject model = Obj("AIModel", ai);
         model.AddComponent<Animation>();
         AIController c = ai.AddComponent<AIController>();
-        c.aiDefaultPosition = new Vector3(0, 1.3f, 19.5f);
+        c.aiDefaultPosition = new Vector3(0, 1.3f, 21f);
         c.aiDefaultVelocity = Vector3.zero;
         c.AIName = "";
         c.dropBallPositionServePos1 = new Vector3(2f, 0.2f, 5f);
@@ -286,16 +286,17 @@ public static class Scene
         return new AIManager.AIProperties
         {
             AIname = ChallengerNames[i],
-            maxReachedSpeed = 16f - 5f * k,
+            // Full speed while its stamina / 5 reaches maxReachedSpeed; each return costs stamina.
+            maxReachedSpeed = 16f - 6f * k,
             resetSpeedtoInitialPos = 5f + 3f * k,
             staminaReducingFactor = 60f - 30f * k,
             servedistanceReached = 5f + 3f * k,
             throwAngleServe = 8f,
-            stamina = 70f + 30f * k,
+            stamina = 90f + 10f * k,
             shotSelectionProbability = new[] { 0.3f, 0.25f, 0.2f, 0.15f, 0.1f },
             shotVariationProbability = new[] { 0.2f + 0.2f * k, 0.3f, 0.3f - 0.05f * k, 0.2f - 0.15f * k },
-            angleSelection = new[] { 18f, 15f, 12f, 10f, 20f, 10f },
-            zPositionSelection = new[] { 5f, 3f, 1f, 4f, 2f, 6f },
+            angleSelection = new[] { 16f, 14f, 12f, 12f, 15f, 12f },
+            zPositionSelection = new[] { 2f, 0f, 1f, 3f, 4f, 3f },
             AIpic = Tex("ai_" + ChallengerNames[i]),
             _timeVlaue = 1f,
         };

@@ -159,8 +159,8 @@ public class AIController : MonoBehaviour {
 			speedValueAI = Mathf.Sqrt(NumeratorSpeedAI/DenominatorSpeedAI);		
 			// Vector3.Angle is unsigned; the sign of the cross product's y turns the yaw right
 			// (positive) or left.
-			xRotation = Vector3.Angle(Vector3.forward, tiltDir);
-			xRotation = Vector3.Cross(Vector3.forward, tiltDir).y > 0 ? xRotation : -xRotation;
+			xRotation = Vector3.Angle(Vector3.forward, horzDir);
+			xRotation = Vector3.Cross(Vector3.forward, horzDir).y > 0 ? xRotation : -xRotation;
 			// Pitch up by the launch angle first, then yaw toward the target, so the angle stays
 			// measured from the horizontal.
 			velocityDir = Quaternion.Euler(-rotationAngleServe, 0, 0) * Vector3.forward;		
@@ -453,8 +453,8 @@ public class AIController : MonoBehaviour {
 			// Same launch formula as the serve, with this shot's throwAngle as α.
 			DenominatorSpeedAI = Mathf.Sin((2*alphaAngle + dirAngleAI)*Mathf.Deg2Rad)+Mathf.Sin(dirAngleAI*Mathf.Deg2Rad);
 			speedValueAI = Mathf.Sqrt(NumeratorSpeedAI/DenominatorSpeedAI);		
-			xRotation = Vector3.Angle(Vector3.forward, tiltDir);
-			xRotation = Vector3.Cross(Vector3.forward, tiltDir).y > 0 ? xRotation : -xRotation;
+			xRotation = Vector3.Angle(Vector3.forward, horzDir);
+			xRotation = Vector3.Cross(Vector3.forward, horzDir).y > 0 ? xRotation : -xRotation;
 			velocityDir = Quaternion.Euler(-alphaAngle, 0, 0) * Vector3.forward;		
 			velocityDir = Quaternion.Euler(0, xRotation, 0) * velocityDir;		
 			other.rigidbody.velocity = velocityDir * speedValueAI;

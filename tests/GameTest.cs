@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,9 +17,17 @@ public class GameTest : IDisposable
     /// was printed from the launch on.</summary>
     protected string Launch(eEXTERNAL_Build_Type edition, params string[] commands)
     {
+        return Launch(edition, 1, commands);
+    }
+
+    /// <summary>The same with the random seed the AI draws from.</summary>
+    protected string Launch(eEXTERNAL_Build_Type edition, int seed, params string[] commands)
+    {
         Engine.PlayerPrefsPath = prefs;   // (re)reads the saved data, as a launch does
         Engine.Output = output;
-        Scene.Build(edition);
+        Scene.Build(edition, seed);
+        foreach (string f in new[] { "faultCountPlayer", "faultCountAI" })   // static: a new process starts them at 0
+            typeof(trainingBallScript).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         Host.WaitSettled(5f);
         return Do(commands);
     }

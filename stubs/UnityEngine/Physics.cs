@@ -121,11 +121,13 @@ namespace UnityEngine
         // One fixed step: move the bodies, then report new trigger overlaps and contacts.
         internal static void Step(float dt)
         {
+            Collider[] fixedSolids = Live<Collider>()
+                .Where(c => c.enabled && !c.isTrigger && (c.attachedRigidbody == null || c.attachedRigidbody.isKinematic)).ToArray();
             foreach (Rigidbody r in Live<Rigidbody>())
             {
                 if (r.isKinematic) continue;
                 if (r.useGravity) r.velocity += gravity * dt;
-                r.transform.position += r.velocity * dt;
+                Move(r, r.velocity * dt, fixedSolids);
                 float w = r.angularVelocity.magnitude;
                 if (w > 0f) r.transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, r.angularVelocity) * r.transform.rotation;
             }
@@ -159,6 +161,29 @@ namespace UnityEngine
                     Send(a, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = rel });
                     Send(b, "OnCollisionEnter", new Collision { collider = a, relativeVelocity = -rel });
                 }
+            }
+        }
+
+        // A fast body does not pass through a thin solid collider: it moves in short pieces and
+        // stops where it first touches one; the contact is then reported.
+        static void Move(Rigidbody r, Vector3 move, Collider[] fixedSolids)
+        {
+            Collider[] own = r.gameObject.GetComponentsInChildren<Collider>().Where(c => c.enabled && !c.isTrigger).ToArray();
+            float reach = float.MaxValue;
+            foreach (Collider c in own)
+            {
+                Vector3 s = c.bounds.size;
+                reach = Mathf.Min(reach, Mathf.Min(s.x, Mathf.Min(s.y, s.z)) * 0.25f);
+            }
+            Collider[] others = fixedSolids.Where(c => c.attachedRigidbody != r).ToArray();
+            int pieces = own.Length == 0 || others.Length == 0 || reach <= 0f ? 1
+                : Mathf.Clamp(Mathf.CeilToInt(move.magnitude / reach), 1, 64);
+            if (pieces > 1)
+                others = others.Where(b => !own.Any(a => Overlap(a, b))).ToArray();   // not those it already touches
+            for (int i = 0; i < pieces; i++)
+            {
+                r.transform.position += move / pieces;
+                if (pieces > 1 && own.Any(a => others.Any(b => Overlap(a, b)))) return;
             }
         }
 

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: camera, animation, audio, renderers and blank assets.
-using System;
 using System.Linq;
 
 namespace UnityEngine
@@ -7,9 +6,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public int depth;
 
         // The first enabled camera on an active scene object tagged "MainCamera".
         public static Camera main =>
@@ -25,45 +21,20 @@ namespace UnityEngine
             float y = (2f * screen.y / Screen.height - 1f) * tan;
             return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1f));
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 world)
-        {
-            Vector3 p = Quaternion.Inverse(transform.rotation) * (world - transform.position);
-            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            if (Mathf.Abs(p.z) < 1e-6f) p.z = 1e-6f;
-            return new Vector3((p.x / (p.z * tan * aspect) + 1f) * 0.5f * Screen.width,
-                               (p.y / (p.z * tan) + 1f) * 0.5f * Screen.height, p.z);
-        }
     }
 
-    // Plays nothing: remembers which clip was asked for last.
+    // Plays nothing.
     public class Animation : Behaviour
     {
-        public AnimationClip clip;
-        public bool playAutomatically = true;
-        public string LastPlayed { get; private set; }
-        public bool isPlaying => LastPlayed != null;
-
-        public bool Play() => Play(clip != null ? clip.name : null);
-        public bool Play(string animation) { LastPlayed = animation; return animation != null; }
-        public void CrossFade(string animation) => LastPlayed = animation;
-        public void CrossFade(string animation, float fadeLength) => LastPlayed = animation;
-        public void Stop() => LastPlayed = null;
+        public void CrossFade(string animation) { }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public float pitch = 1f;
-        public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
-        [field: NonSerialized] public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; Engine.Print("music: " + ClipName(clip)); }
-        public void Stop() { isPlaying = false; Engine.Print("music: stopped"); }
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) => Engine.Print("sound: " + ClipName(c));
+        public void Play() => Engine.Print("music: " + ClipName(clip));
+        public void Stop() => Engine.Print("music: stopped");
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) =>
             Engine.Print("sound: " + ClipName(clip));
@@ -75,48 +46,28 @@ namespace UnityEngine
     {
         bool _enabled = true;
         public bool enabled { get => _enabled; set => _enabled = value; }
-        public Material material;
     }
 
-    public class TrailRenderer : Renderer
-    {
-        public float time = 5f;
-        public float startWidth = 1f;
-        public float endWidth = 1f;
-    }
+    public class TrailRenderer : Renderer { }
 
     // Blank assets: only a name.
     public class AudioClip : Object
     {
-        public AudioClip() { }
         public AudioClip(string name) { this.name = name; }
-        public float length;
-    }
-
-    public class AnimationClip : Object
-    {
-        public AnimationClip() { }
-        public AnimationClip(string name) { this.name = name; }
     }
 
     public class Texture : Object
     {
-        public Texture() { }
         public Texture(string name) { this.name = name; }
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
     }
 
     public class Texture2D : Texture
     {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(string name) : base(name) { }
     }
 
     public class Font : Object
     {
-        public Font() { }
         public Font(string name) { this.name = name; }
     }
 

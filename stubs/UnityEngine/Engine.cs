@@ -87,8 +87,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.frameCount++;
-            Time.realtimeD += FrameTime;
-            Time.unscaledDelta = FrameTime;
             Input.BeginFrame();
             double target = Time.timeD + FrameTime * (double)Time.timeScale;
             Time.timeD = target;
@@ -166,11 +164,6 @@ namespace UnityEngine
             c.Step();
             if (!c.done) coroutines.Add(c);
             return c;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine c in coroutines) if (c.owner == (object)owner) c.done = true;
         }
 
         // Coroutines of destroyed or deactivated objects stop.

@@ -10,7 +10,7 @@ namespace UnityEngine
             enabled && gameObject != null && gameObject.activeInHierarchy && GetScreenRect().Contains(screenPosition);
 
         // The element's rectangle in screen pixels (origin at the bottom left).
-        public virtual Rect GetScreenRect(Camera camera = null) => new Rect(Anchor.x, Anchor.y, 0, 0);
+        public virtual Rect GetScreenRect() => new Rect(Anchor.x, Anchor.y, 0, 0);
 
         protected Vector2 Anchor
         {
@@ -21,19 +21,15 @@ namespace UnityEngine
     public class GUIText : GUIElement
     {
         public string text = "";
-        public Font font;
         public int fontSize = 16;
         public Vector2 pixelOffset;
-        public FontStyle fontStyle;
-        public TextAnchor anchor;
-        public TextAlignment alignment;
         Material _material = new Material();
 
         public Material material { get => _material; set => _material = value; }
         public Color color { get => _material.color; set => _material.color = value; }
 
         // A box of 0.6 * fontSize per character and 1.2 * fontSize per line, from its lower left.
-        public override Rect GetScreenRect(Camera camera = null)
+        public override Rect GetScreenRect()
         {
             string[] lines = (text ?? "").Split('\n');
             int longest = 0;
@@ -56,26 +52,17 @@ namespace UnityEngine
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
         public Rect pixelInset;
 
-        public override Rect GetScreenRect(Camera camera = null)
+        public override Rect GetScreenRect()
         {
             Vector2 a = Anchor;
             return new Rect(a.x + pixelInset.x, a.y + pixelInset.y, pixelInset.width, pixelInset.height);
         }
     }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum TextAlignment { Left, Center, Right }
-
     [Serializable]
     public class GUIStyle
     {
         public Font font;
-        public int fontSize;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; }
     }
 
     public class GUISkin : Object
@@ -83,8 +70,6 @@ namespace UnityEngine
         public Font font;
         public GUIStyle label = new GUIStyle();
         public GUIStyle textField = new GUIStyle();
-        public GUIStyle button = new GUIStyle();
-        public GUIStyle box = new GUIStyle();
     }
 
     public static class GUI
@@ -102,6 +87,5 @@ namespace UnityEngine
             }
             return maxLength >= 0 && s.Length > maxLength ? s.ToString(0, maxLength) : s.ToString();
         }
-        public static string TextField(Rect position, string text) => TextField(position, text, -1);
     }
 }

@@ -6,22 +6,16 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        Mouse0 = 323, Mouse1, Mouse2
+        None = 0, Escape = 27
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -34,23 +28,17 @@ namespace UnityEngine
 
         static Vector3 mouse, lastMouse;
         static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-        static readonly List<KeyCode> releaseNext = new List<KeyCode>();
+        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static string text = "";
 
         public static Vector3 mousePosition => mouse;
         public static bool GetMouseButton(int b) => b >= 0 && b < 3 && held[b];
         public static bool GetMouseButtonDown(int b) => b >= 0 && b < 3 && down[b];
         public static bool GetMouseButtonUp(int b) => b >= 0 && b < 3 && up[b];
-        public static bool GetKey(KeyCode k) => keysDown.Contains(k);
         public static bool GetKeyDown(KeyCode k) => keysDown.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => keysUp.Contains(k);
-        public static bool anyKeyDown => keysDown.Count > 0 || down[0] || down[1] || down[2];
         public static string inputString => text;
         public static Touch[] touches => Array.Empty<Touch>();
         public static int touchCount => 0;
-        public static Touch GetTouch(int index) => throw new ArgumentOutOfRangeException(nameof(index));
-        public static bool multiTouchEnabled { get; set; }
 
         public static float GetAxis(string axis) => axis switch
         {
@@ -75,9 +63,6 @@ namespace UnityEngine
             Array.Clear(down, 0, 3);
             Array.Clear(up, 0, 3);
             keysDown.Clear();
-            keysUp.Clear();
-            foreach (KeyCode k in releaseNext) keysUp.Add(k);
-            releaseNext.Clear();
             text = "";
 
             bool buttonChanged = false;
@@ -94,7 +79,7 @@ namespace UnityEngine
                     case Kind.Move: mouse = e.pos; break;
                     case Kind.Down: held[e.button] = true; down[e.button] = true; buttonChanged = true; break;
                     case Kind.Up: held[e.button] = false; up[e.button] = true; buttonChanged = true; break;
-                    case Kind.Key: pressed.Add(e.key); keysDown.Add(e.key); releaseNext.Add(e.key); break;
+                    case Kind.Key: pressed.Add(e.key); keysDown.Add(e.key); break;
                     case Kind.Text: text += e.text; break;
                 }
             }
@@ -109,8 +94,6 @@ namespace UnityEngine
             Array.Clear(down, 0, 3);
             Array.Clear(up, 0, 3);
             keysDown.Clear();
-            keysUp.Clear();
-            releaseNext.Clear();
             text = "";
         }
     }

@@ -13,7 +13,6 @@ namespace UnityEngine
         string _name = "";
 
         public virtual string name { get => _name; set => _name = value; }
-        public int GetInstanceID() => id;
 
         internal static bool IsDead(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
@@ -24,7 +23,6 @@ namespace UnityEngine
             return da || db ? da && db : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsDead(o);
         public override bool Equals(object o) => o is Object x ? this == x : o == null && destroyed;
         public override int GetHashCode() => id;
         public override string ToString() => name + " (" + GetType().Name + ")";
@@ -35,8 +33,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.QueueDestroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.QueueDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DontDestroyOnLoad(Object obj) { }
 
         internal Object CloneAsset()
         {
@@ -50,16 +46,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public readonly Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-    }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
-
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
@@ -69,12 +55,7 @@ namespace UnityEngine
         int _layer;
         bool _active = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         internal GameObject(string name, bool withTransform)
         {
@@ -86,10 +67,8 @@ namespace UnityEngine
         public Transform transform => _transform;
         public string tag { get => _tag; set => _tag = value; }
         public int layer { get => _layer; set => _layer = value; }
-        public bool activeSelf => _active;
         public bool activeInHierarchy => _active && (_transform?._parent == null || _transform._parent.gameObject.activeInHierarchy);
         public GameObject gameObject => this;
-        public bool CompareTag(string t) => _tag == t;
 
         public void SetActive(bool value)
         {
@@ -109,8 +88,6 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform)) return _transform;
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             Engine.AwakePending();
@@ -118,9 +95,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T);
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c));
         public Component GetComponent(string type) => components.FirstOrDefault(c => IsNamed(c.GetType(), type));
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         static bool IsNamed(Type t, string name)
         {
@@ -135,13 +110,6 @@ namespace UnityEngine
             yield return this;
             foreach (Transform child in _transform.children.ToArray())
                 foreach (GameObject g in child.gameObject.Subtree(includeInactive)) yield return g;
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            foreach (GameObject g in Subtree(false))
-                foreach (Component c in g.components) if (c is T t) return t;
-            return default;
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
@@ -162,14 +130,6 @@ namespace UnityEngine
         public AudioSource audio => GetComponent<AudioSource>();
         public Camera camera => GetComponent<Camera>();
         public Collider collider => GetComponent<Collider>();
-        public Renderer renderer => GetComponent<Renderer>();
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
-                Engine.Call(b, methodName, value, value != null);
-        }
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         static IEnumerable<GameObject> Live => Engine.objects.Where(g => !g.isAsset && !g.destroyed && g.activeInHierarchy).ToArray();
 
@@ -189,8 +149,6 @@ namespace UnityEngine
             return Live.FirstOrDefault(g => g.name == name);
         }
         public static GameObject FindGameObjectWithTag(string tag) => Live.FirstOrDefault(g => g._tag == tag);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Live.Where(g => g._tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -201,17 +159,10 @@ namespace UnityEngine
         public Transform transform => _go?._transform;
         public override string name { get => _go?.name; set { if (_go != null) _go.name = value; } }
         public string tag { get => _go.tag; set => _go.tag = value; }
-        public bool CompareTag(string t) => _go.CompareTag(t);
 
         public T GetComponent<T>() => _go.GetComponent<T>();
-        public Component GetComponent(Type type) => _go.GetComponent(type);
-        public Component GetComponent(string type) => _go.GetComponent(type);
-        public T[] GetComponents<T>() => _go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => _go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => _go.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            _go.SendMessage(methodName, value, options);
 
         public Rigidbody rigidbody => _go.rigidbody;
         public Animation animation => _go.animation;
@@ -220,7 +171,6 @@ namespace UnityEngine
         public AudioSource audio => _go.audio;
         public Camera camera => _go.camera;
         public Collider collider => _go.collider;
-        public Renderer renderer => _go.renderer;
 
         // Called on a fresh clone after the fields were copied from the original.
         internal virtual void AfterClone(Component original) { }
@@ -230,7 +180,6 @@ namespace UnityEngine
     {
         bool _enabled = true;
         public bool enabled { get => _enabled; set => _enabled = value; }
-        public bool isActiveAndEnabled => _enabled && _go != null && _go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -238,12 +187,7 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, started;
 
         public Coroutine StartCoroutine(System.Collections.IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.PendingInvoke(this, methodName, Time.timeD + time));
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == (object)this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == (object)this && i.method == methodName);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }

@@ -11,16 +11,9 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public bool isKinematic;
         public bool useGravity = true;
-        public float mass = 1f;
-        public float drag;
-        public float angularDrag = 0.05f;
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void AddForce(Vector3 force) { if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime; }
-        public void MovePosition(Vector3 p) => position = p;
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
     }
 
     public struct Bounds
@@ -30,8 +23,6 @@ namespace UnityEngine
         public Vector3 size => extents * 2f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) =>
-            p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
     }
 
     public class Collider : Component
@@ -87,28 +78,18 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
-        public Vector3 normal;
-        public float distance;
         public Collider collider;
-        public Transform transform => collider == null ? null : collider.transform;
-        public Rigidbody rigidbody => collider == null ? null : collider.attachedRigidbody;
     }
 
     public static class Physics
     {
         public static readonly Vector3 DefaultGravity = new Vector3(0f, -9.81f, 0f);
         public static Vector3 gravity = DefaultGravity;
-        public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = ~0;
 
         static readonly HashSet<(int, int)> touching = new HashSet<(int, int)>();
 
@@ -157,9 +138,8 @@ namespace UnityEngine
                 if (trigger) { Send(a, "OnTriggerEnter", b); Send(b, "OnTriggerEnter", a); }
                 else
                 {
-                    Vector3 rel = (a.attachedRigidbody?.velocity ?? Vector3.zero) - (b.attachedRigidbody?.velocity ?? Vector3.zero);
-                    Send(a, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = rel });
-                    Send(b, "OnCollisionEnter", new Collision { collider = a, relativeVelocity = -rel });
+                    Send(a, "OnCollisionEnter", new Collision { collider = b });
+                    Send(b, "OnCollisionEnter", new Collision { collider = a });
                 }
             }
         }
@@ -218,17 +198,11 @@ namespace UnityEngine
             return (closest - c).sqrMagnitude <= r * r;
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hit) =>
-            Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers) =>
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) =>
             Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(ray.origin, ray.direction, out _, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(origin, direction, out _, maxDistance, layerMask);
 
         // Nearest box collider (triggers too) on the mask's layers that the ray enters.
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
         {
             hit = default;
             Vector3 d = direction.normalized;
@@ -238,18 +212,17 @@ namespace UnityEngine
             foreach (BoxCollider box in Live<BoxCollider>())
             {
                 if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
-                if (!RayBox(origin, d, box.bounds, out float t, out Vector3 normal) || t > best) continue;
+                if (!RayBox(origin, d, box.bounds, out float t) || t > best) continue;
                 best = t;
                 found = true;
-                hit = new RaycastHit { point = origin + d * t, normal = normal, distance = t, collider = box };
+                hit = new RaycastHit { point = origin + d * t, collider = box };
             }
             return found;
         }
 
-        static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float tEnter, out Vector3 normal)
+        static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float tEnter)
         {
             tEnter = float.NegativeInfinity;
-            normal = Vector3.zero;
             float tExit = float.PositiveInfinity;
             float[] oa = { o.x, o.y, o.z }, da = { d.x, d.y, d.z }, mn = { b.min.x, b.min.y, b.min.z }, mx = { b.max.x, b.max.y, b.max.z };
             for (int i = 0; i < 3; i++)
@@ -260,14 +233,8 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (mn[i] - oa[i]) / da[i], t2 = (mx[i] - oa[i]) / da[i];
-                float sign = -1f;
-                if (t1 > t2) { (t1, t2) = (t2, t1); sign = 1f; }
-                if (t1 > tEnter)
-                {
-                    tEnter = t1;
-                    normal = Vector3.zero;
-                    if (i == 0) normal.x = sign; else if (i == 1) normal.y = sign; else normal.z = sign;
-                }
+                if (t1 > t2) (t1, t2) = (t2, t1);
+                if (t1 > tEnter) tEnter = t1;
                 tExit = Mathf.Min(tExit, t2);
             }
             return tEnter <= tExit && tEnter >= 0f;

@@ -9,24 +9,20 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double timeD, fixedTimeD, realtimeD;
-        internal static float delta, unscaledDelta;
+        internal static double timeD, fixedTimeD;
+        internal static float delta;
         static float _timeScale = 1f, _fixedDeltaTime = 0.02f;
 
         public static float time => (float)timeD;
-        public static float fixedTime => (float)fixedTimeD;
         public static float deltaTime => delta;
-        public static float unscaledDeltaTime => unscaledDelta;
-        public static float realtimeSinceStartup => (float)realtimeD;
-        public static float timeSinceLevelLoad => (float)timeD;
         public static int frameCount { get; internal set; }
         public static float timeScale { get => _timeScale; set => _timeScale = Math.Max(0f, value); }
         public static float fixedDeltaTime { get => _fixedDeltaTime; set => _fixedDeltaTime = value; }
 
         internal static void Reset()
         {
-            timeD = fixedTimeD = realtimeD = 0;
-            delta = unscaledDelta = 0f;
+            timeD = fixedTimeD = 0;
+            delta = 0f;
             frameCount = 0;
             _timeScale = 1f;
             _fixedDeltaTime = 0.02f;
@@ -38,20 +34,16 @@ namespace UnityEngine
         internal const int DefaultWidth = 960, DefaultHeight = 640;
         public static int width { get; internal set; } = DefaultWidth;
         public static int height { get; internal set; } = DefaultHeight;
-        public static float dpi => 96f;
     }
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-        Android = 11, LinuxPlayer = 13, WebGLPlayer = 17
+        OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, LinuxPlayer = 13
     }
 
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static RuntimePlatform platform =>
             OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer :
             OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
@@ -61,20 +53,11 @@ namespace UnityEngine
             Engine.QuitRequested = true;
             Engine.Print("application: quit");
         }
-        public static void OpenURL(string url) => Engine.Print("url: " + url);
     }
 
     public static class Debug
     {
         public static void Log(object message) => Engine.Print("log: " + message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Engine.Print("warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogError(object message) => Engine.Print("error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogException(Exception e) => Engine.Print("exception: " + e.GetType().Name + ": " + e.Message);
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
     }
 
     // Kept in a text file, one key a line: escaped key, a type letter (i, f, s), escaped value, tab separated.
@@ -131,14 +114,9 @@ namespace UnityEngine
         static T Get<T>(string key, T fallback) { EnsureLoaded(); return values.TryGetValue(key, out object v) && v is T t ? t : fallback; }
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
-        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
-        public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-        public static bool HasKey(string key) { EnsureLoaded(); return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { EnsureLoaded(); if (values.Remove(key)) Save(); }
-        public static void DeleteAll() { EnsureLoaded(); values.Clear(); Save(); }
+        public static int GetInt(string key) => Get(key, 0);
+        public static string GetString(string key) => Get(key, "");
 
         static string Escape(string s)
         {

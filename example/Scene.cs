@@ -59,8 +59,8 @@ public static class Scene
         GameObject win = ResultScreen<WinScreenGUIItemsManager>("WinScreen", "You win!");
         GameObject lose = ResultScreen<LoseScreenGUIItemsManager>("LoseScreen", "You lose");
         GameObject matchPoint = MatchPointPopUp();
-        GameObject fault = FaultPopUp();
-        GameObject deuce = DeucePopUp();
+        GameObject fault = TitlePopUp<faultScreenGUIItemsManager>("FaultScreenPopUp", "Fault");
+        GameObject deuce = TitlePopUp<DeuceScreenGUIItemsManager>("DeucePopUp", "Deuce");
         GameObject score = ScorePopUp();
         GameObject advantage = AdvantagePopUp();
         GameObject setWinner = SetWinnerPopUp();
@@ -520,21 +520,10 @@ public static class Scene
         return Prefab(s);
     }
 
-    static GameObject FaultPopUp()
+    static GameObject TitlePopUp<T>(string name, string title) where T : GUIItemsManager
     {
-        faultScreenGUIItemsManager m;
-        GameObject s = Screen("FaultScreenPopUp", out m);
-        m._fDelayTime = 1f;
-        Text(s, "Title", 0.5f, 0.6f, "Fault");
-        return Prefab(s);
-    }
-
-    static GameObject DeucePopUp()
-    {
-        DeuceScreenGUIItemsManager m;
-        GameObject s = Screen("DeucePopUp", out m);
-        m._fDelayTime = 1f;
-        Text(s, "Title", 0.5f, 0.6f, "Deuce");
+        GameObject s = Screen<T>(name);
+        Text(s, "Title", 0.5f, 0.6f, title);
         return Prefab(s);
     }
 

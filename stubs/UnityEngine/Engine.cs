@@ -37,13 +37,8 @@ namespace UnityEngine
         // Destroys everything at once and puts time, input and screen back to their start.
         public static void Reset()
         {
-            foreach (MonoBehaviour b in behaviours.ToArray())
-                if (b.awoken && !b.destroyed) Call(b, "OnDestroy");
-            foreach (GameObject g in objects)
-            {
-                g.destroyed = true;
-                foreach (Component c in g.components) c.destroyed = true;
-            }
+            foreach (GameObject g in objects.ToArray())
+                if (g.transform._parent == null) DestroyNow(g);
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();

@@ -197,6 +197,15 @@ public class BallGenerator : MonoBehaviour
         this.enabled = true;
     }
 
+    // The events are static, so a destroyed generator must leave them.
+    void OnDestroy()
+    {
+        EventManager.Pause -= Pause;
+        EventManager.Resume -= Resume;
+        EventManager.Rematch -= Resume;
+        EventManager.GiveUp -= Resume;
+    }
+
     void RemoveCamMoveScript()
     {
         if (Camera.main.GetComponent<MoveCamera>() != null)

@@ -58,19 +58,13 @@ public class InputTextManager : MonoBehaviour
 	public void OnGUI()
 	{
 		GUI.skin = myskin;
-		// Filtered again on every OnGUI call. The flags are checked separately, so a character
-		// that passes two set flags is appended twice, and with no flag set the field is emptied.
+		// Filtered again on every OnGUI call. A character is kept once if any set flag lets it
+		// pass; with no flag set every character is kept.
 		textFieldTemp = new StringBuilder();
 		foreach(char ch  in textFieldValue)
 		{
-			if(numberOnly)
-				if(char.IsDigit(ch))
-					textFieldTemp.Append(ch);
-			if(stringOnly)
-				if(char.IsLetter(ch))
-					textFieldTemp.Append(ch);
-			if(numberorStringOnly)
-				if(char.IsLetterOrDigit(ch))
+			if((numberOnly && char.IsDigit(ch)) || (stringOnly && char.IsLetter(ch))
+				|| (numberorStringOnly && char.IsLetterOrDigit(ch)) || !(numberOnly || stringOnly || numberorStringOnly))
 					textFieldTemp.Append(ch);
 		}
 		// Pos is in screen fractions: (0.1, 0.2, 0.5, 0.1) on 1024x768 gives a 512x76.8 box at

@@ -39,8 +39,8 @@ public class NetMovementCollision : MonoBehaviour
 
     public void init()
     {
-        // The timer is not reset here, so a re-enabled net goes straight to holding its rest
-        // rotation.
+        // The timer starts again, so each hit plays the whole wobble.
+        timer = 0.0f;
         this.enabled = true;
     }
 }

@@ -50,7 +50,8 @@ public class PauseScreenGamePlayGUIItemManager : GUIItemsManager {
 
 	}
 	public override void OnBackButton(){
-		_screenManager.LoadScreen("GameAreaScreen");
+		// The same game screen as the resume button picks.
+		_screenManager.LoadScreen(DataSaveDevice.instance.getIntDataFromDevice("isADSRemoved") == 1 ? "GameAreaScreen" : "GameAreaScreenAids");
 		GameManager.instance.gameStateType = GameManager.gameState.Resume;
 	}
 

@@ -104,6 +104,13 @@ public class ScoreManager : MonoBehaviour {
 		EventManager.GiveUp += reseteScoreValueGiveUp;		//Event for GiveUp
 		EventManager.Rematch += reseteScoreValueRematch;	//Event for Rematch
 	}
+
+	// The events are static, so a destroyed manager must leave them.
+	void OnDestroy()
+	{
+		EventManager.GiveUp -= reseteScoreValueGiveUp;
+		EventManager.Rematch -= reseteScoreValueRematch;
+	}
 	
 	public int getServereScore()				//Returns the server score
 	{

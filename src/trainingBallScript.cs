@@ -466,7 +466,7 @@ public class trainingBallScript : MonoBehaviour
                                     if (BallGenerator.instance.aiServePosition.x < 0)
                                     {
                                         /*Service check and fault check*/
-                                        if (ballPositionDropAI.x >= 0f && ballPositionDropAI.x <= 4.25f && ballPositionDropAI.z < BallGenerator.instance.aiServePosition.z - 11.5f && ballPositionDropAI.z >= BallGenerator.instance.aiServePosition.z - 17f)
+                                        if (ballPositionDropAI.x >= 0f && ballPositionDropAI.x <= 4.25f && ballPositionDropAI.z < BallGenerator.instance.aiServePosition.z - 12.5f && ballPositionDropAI.z >= BallGenerator.instance.aiServePosition.z - 17.5f)
                                         {
                                             faultCountAI = 0;
                                           //Conditions return true AI will serve
@@ -547,10 +547,10 @@ public class trainingBallScript : MonoBehaviour
         //magnitude of the horizontal propulsion
         forwardVelocity = Mathf.Sqrt((vlvector.x * vlvector.x) + (vlvector.z * vlvector.z));
 
-        // The time to reach z 19.5 is the remaining z distance divided by the horizontal speed
-        // times cos(angle). This assumes travel along +z. A zero horizontal speed makes this an
+        // The time to reach z 19.5 is the remaining z distance divided by the horizontal speed.
+        // This assumes travel along +z. A zero horizontal speed makes this an
         // infinite value.
-        t = (19.5f - Xdrop.z) / (forwardVelocity * Mathf.Cos(angle * Mathf.Deg2Rad));
+        t = (19.5f - Xdrop.z) / forwardVelocity;
 
         //net Drop time
         tdrop = ((vlvector.y - userInput.instance.ballVelocity.y) / g);
@@ -610,8 +610,9 @@ public class trainingBallScript : MonoBehaviour
         for (int i = 0; i < expectedHightPos.Length; i++)
         {
             // For each target height h, this solves h = v t − ½|g| t² for t, taking the root with
-            // the minus sign: the earlier crossing, while the ball is still rising.
-            float t = Mathf.Abs((-(-verticalvelocity) - Mathf.Sqrt(((verticalvelocity * verticalvelocity) + (2 * Mathf.Abs(Physics.gravity.y) * expectedHightPos[i])))) / (1 * Physics.gravity.y));
+            // the minus sign: the earlier crossing, while the ball is still rising. A height the
+            // ball never reaches gives NaN, which the z check below leaves out.
+            float t = Mathf.Abs((-(-verticalvelocity) - Mathf.Sqrt(((verticalvelocity * verticalvelocity) - (2 * Mathf.Abs(Physics.gravity.y) * expectedHightPos[i])))) / (1 * Physics.gravity.y));
 
             float s = hrvector.magnitude * t;
 
@@ -679,8 +680,8 @@ public class trainingBallScript : MonoBehaviour
 
    void Pause()
     {
-        // A ball that is already at rest is not paused. storedVelocity then stays as it was, and
-        // Resume decides whether to wake the ball from that value.
+        // A ball that is already at rest is not paused. storedVelocity then stays zero, as the last
+        // Resume left it, so Resume leaves the ball at rest.
         if (ballTransform.gameObject.rigidbody.velocity != new Vector3(0, 0, 0) && transform != null)
         {
             this.enabled = false;
@@ -693,7 +694,7 @@ public class trainingBallScript : MonoBehaviour
     }
     void Resume()
     {
-        // Without a stored nonzero velocity the ball stays kinematic and disabled.
+        // Without a stored nonzero velocity the ball is left as it is.
         if (storedVelocity != new Vector3(0, 0, 0) && transform != null)
         {
             rigidbody.isKinematic = false;
@@ -701,6 +702,7 @@ public class trainingBallScript : MonoBehaviour
             rigidbody.velocity = storedVelocity;
             rigidbody.angularVelocity = storedAngVelocity;
             this.enabled = true;
+            storedVelocity = Vector3.zero;
         }
     }
     

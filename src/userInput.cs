@@ -343,7 +343,7 @@ public class userInput : MonoBehaviour
 									float midValue= Mathf.Abs((hit.point.y - 1)*Mathf.Tan(Mathf.Deg2Rad*touchRayFromAI));
 									Vector3 anchorPoint=new  Vector3(hit.point.x,1,hit.point.z);
 									endPoint=anchorPoint + ballRotation* (Vector3.forward)*midValue;
-									
+									endPoint.y=startPoint.y;
 								
 									if(endPointScreen.x >= startPointScreen.x){
 										if(endPoint.x < startPoint.x){
@@ -775,5 +775,14 @@ public class userInput : MonoBehaviour
     {
         this.enabled = true;
     }
+
+	// The events are static, so a destroyed component must leave them.
+	private void OnDestroy()
+	{
+		EventManager.Pause -= new EventManager.GameEvent(this.Pause);
+		EventManager.Resume -= new EventManager.GameEvent(this.Resume);
+		EventManager.GiveUp -= new EventManager.GameEvent(this.Pause);
+		EventManager.Rematch -= new EventManager.GameEvent(this.Pause);
+	}
 	
 }

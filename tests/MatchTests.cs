@@ -133,7 +133,7 @@ public class MatchTests : GameTest
         {
             Assert.True(WaitFor(() => Incoming), Out);
             if (swipe == Lob)                                                 // the serve's bounce, in the box
-                Assert.True(TB.ballPositionDropAI.x is >= 0f and <= 4.25f && TB.ballPositionDropAI.z is >= 2f and < 7.5f);
+                Assert.True(TB.ballPositionDropAI.x is >= 0f and <= 4.25f && TB.ballPositionDropAI.z is >= 1.5f and < 6.5f);
             Do(swipe);
             Assert.True(WaitFor(() => TB.senderPlayer == trainingBallScript.eScoreEnum.scorePlayer, 3f), Out);
             Assert.Equal(shot, userInput.instance.eShotType);
@@ -142,9 +142,33 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void AIPredictsTheFlightAfterTheBounce()
+    {
+        Match(1);
+        T Get<T>(string field) => (T)typeof(trainingBallScript).GetField(field, Any).GetValue(TB);
+        Do("swipe 480 150 560 330");
+        Assert.True(WaitFor(() => TB.ballPositionDropPlayer.z > 0, 3f), Out);      // the serve's bounce
+        Vector3 v = Get<Vector3>("outgoingVelocity"), drop = Get<Vector3>("Xdrop");
+        float t = Get<float>("t");                                              // to z 19.5, at its own speed
+        Assert.InRange(t * new Vector3(v.x, 0, v.z).magnitude - (19.5f - drop.z), -0.01f, 0.01f);
+
+        Assert.True(WaitFor(() => Incoming), Out);
+        Vector3 serveDrop = TB.ballPositionDropPlayer;
+        Do(Lob);
+        Assert.True(WaitFor(() => TB.ballPositionDropPlayer != serveDrop, 4f), Out);   // the lob's bounce
+        v = Get<Vector3>("outgoingVelocity");
+        float g = Mathf.Abs(Physics.gravity.y);
+        float[] times = Get<float[]>("hitTimeAI"), heights = TB.expectedHightPos;
+        Assert.Contains(times, x => !float.IsNaN(x));
+        for (int i = 0; i < times.Length; i++)                                 // reached while rising, or never
+            if (!float.IsNaN(times[i]))
+                Assert.True(Mathf.Abs(v.y * times[i] - g / 2 * times[i] * times[i] - heights[i]) < 0.01f && times[i] <= v.y / g, i + ": " + times[i]);
+    }
+
+    [Fact]
     public void MissOutAndNetScoreAsJudged()
     {
-        Match(2);
+        Match(6);
         int mark = Mark;
         Assert.False(PointEnds(new[] { 0, 0, 0, 0, 0, 0 }));                 // the serve let past
         Assert.InRange(TB.ballPositionDropAI.z, -4.5f, 8f);
@@ -159,7 +183,7 @@ public class MatchTests : GameTest
             int[] before = Score;
             int netMark = Mark;
             bool wide = false;
-            while (Score.SequenceEqual(before))
+            for (int shots = 0; shots < 20 && Score.SequenceEqual(before); shots++)   // bounded: play stops when the match ends
             {
                 WaitFor(() => (Incoming && Ball.transform.position.z < 1) || !Score.SequenceEqual(before));
                 if (!Score.SequenceEqual(before))
@@ -298,6 +322,11 @@ public class MatchTests : GameTest
         Assert.Contains("screen: HomeScreenButton", Since(mark));
         Assert.True(AIManager.instance.ai == null);
         Assert.True(Camera.main.GetComponent<GUICamRot>().enabled);
+
+        Launch(1);                                                            // a new scene: the old one's parts leave the events
+        foreach (string e in new[] { "Pause", "Resume", "GiveUp", "Rematch" })
+            foreach (Delegate h in ((Delegate)typeof(EventManager).GetField(e, Any).GetValue(null))?.GetInvocationList() ?? new Delegate[0])
+                Assert.False(h.Target is UnityEngine.Object o && o == null, e + ": " + h.Method);
     }
 
     [Fact]

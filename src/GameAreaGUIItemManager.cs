@@ -25,7 +25,7 @@ public class GameAreaGUIItemManager : GUIItemsManager {
 		// instance is set in Start, not Awake, so it stays null until this screen has started.
 		instance=this;
 
-		ai = (GameObject)AIManager.instance.ai;
+		ai = AIManager.instance.ai;
 		
 		playerSet.guiText.text=ScoreManager.instance.getPlayerSetCount().ToString();
 		playerScore.guiText.text=ScoreManager.instance.GetPlayerScore().ToString();

@@ -612,7 +612,7 @@ public class trainingBallScript : MonoBehaviour
             // For each target height h, this solves h = v t − ½|g| t² for t, taking the root with
             // the minus sign: the earlier crossing, while the ball is still rising. A height the
             // ball never reaches gives NaN, which the z check below leaves out.
-            float t = Mathf.Abs((-(-verticalvelocity) - Mathf.Sqrt(((verticalvelocity * verticalvelocity) - (2 * Mathf.Abs(Physics.gravity.y) * expectedHightPos[i])))) / (1 * Physics.gravity.y));
+            float t = Mathf.Abs((verticalvelocity - Mathf.Sqrt(((verticalvelocity * verticalvelocity) - (2 * Mathf.Abs(Physics.gravity.y) * expectedHightPos[i])))) / Physics.gravity.y);
 
             float s = hrvector.magnitude * t;
 

@@ -105,17 +105,17 @@ public class userInput : MonoBehaviour
 		
 		// GiveUp and Rematch both route to Pause, so input stays off until a later Resume or
 		// assign call re-enables it.
-		EventManager.Pause += new EventManager.GameEvent(this.Pause);
-        EventManager.Resume += new EventManager.GameEvent(this.Resume);
-        EventManager.GiveUp += new EventManager.GameEvent(this.Pause);
-        EventManager.Rematch += new EventManager.GameEvent(this.Pause);
+		EventManager.Pause += Pause;
+        EventManager.Resume += Resume;
+        EventManager.GiveUp += Pause;
+        EventManager.Rematch += Pause;
 	}
 	
 	void Start () {
 		// Stays disabled until assignBallServe or assignBallGamePlay hands over a ball, so
 		// FixedUpdate never runs with a null ball script.
 		this.enabled=false;
-	 	iosDevice=Application.platform == RuntimePlatform.IPhonePlayer?true:false;
+	 	iosDevice=Application.platform == RuntimePlatform.IPhonePlayer;
 		mscrBallGenerator=gameObject.GetComponent<BallGenerator>();
 	}
 	
@@ -484,7 +484,7 @@ public class userInput : MonoBehaviour
 	
 	public void playerHitBallServe(){
 			// A serve always aims at z = 11.
-			zPoint = (float)(11);
+			zPoint = 11f;
 			angleAlpha = angleAlphaServe;
 			playerHitBall();
 			
@@ -559,7 +559,7 @@ public class userInput : MonoBehaviour
 			
 			// Target is on the floor plane at y 0.2, at depth zPoint, level with the ball's
 			// current x.
-			Vector3 newV1= new Vector3(gameplayBall.transform.position.x,((float)(0.2)), zPoint);
+			Vector3 newV1= new Vector3(gameplayBall.transform.position.x,0.2f, zPoint);
 			
 			float height1= Vector3.Distance( gameplayBall.transform.position, newV1);
 			float yzAngle1=Vector3.Angle(Vector3.forward ,appliedDir);
@@ -693,10 +693,9 @@ public class userInput : MonoBehaviour
 					// one the ball cannot reach.
 					if(expectedHightPosAI[i] < constant){
 						
-						float negativeVelocity = -upVmagnitude;
 						float real =Mathf.Sqrt(upVmagnitude * upVmagnitude + 2*Mathf.Abs(Physics.gravity.y) * expectedHightPosAI[i] );
-						float numerator=Mathf.Abs((-negativeVelocity - real ))  ;
-						float denominator = (1* Physics.gravity.y );
+						float numerator=Mathf.Abs(upVmagnitude - real);
+						float denominator = Physics.gravity.y;
 						float time = Mathf.Abs(numerator / denominator);
 						float distance=upVector.magnitude * time;
 						
@@ -779,10 +778,10 @@ public class userInput : MonoBehaviour
 	// The events are static, so a destroyed component must leave them.
 	private void OnDestroy()
 	{
-		EventManager.Pause -= new EventManager.GameEvent(this.Pause);
-		EventManager.Resume -= new EventManager.GameEvent(this.Resume);
-		EventManager.GiveUp -= new EventManager.GameEvent(this.Pause);
-		EventManager.Rematch -= new EventManager.GameEvent(this.Pause);
+		EventManager.Pause -= Pause;
+		EventManager.Resume -= Resume;
+		EventManager.GiveUp -= Pause;
+		EventManager.Rematch -= Pause;
 	}
 	
 }

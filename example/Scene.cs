@@ -37,7 +37,7 @@ public static class Scene
     static Dictionary<string, AudioClip> clips;
 
     /// <summary>Builds the whole scene for one build edition; Awake runs at the end. The seed makes
-    /// a session repeatable (with 1 the player serves first).</summary>
+    /// a run repeatable (with 1 the player serves first).</summary>
     public static void Build(eEXTERNAL_Build_Type edition, int seed = 1)
     {
         Engine.Reset();

@@ -477,8 +477,8 @@ public class AIController : MonoBehaviour {
 			// landing point along tiltDir.
 			float num = velocity1.sqrMagnitude * (Mathf.Sin((2 * alphaAngle + dirAngleAI) * Mathf.Deg2Rad) + Mathf.Sin(dirAngleAI * Mathf.Deg2Rad));
 			float deno = Mathf.Abs(Physics.gravity.y) * (Mathf.Cos(dirAngleAI * Mathf.Deg2Rad) * Mathf.Cos(dirAngleAI * Mathf.Deg2Rad));
-			float div = num/deno;
-			ballpositionAISide = HitPositionint + tiltDir.normalized*div;
+			float lineDistance = num/deno;
+			ballpositionAISide = HitPositionint + tiltDir.normalized*lineDistance;
 			
 			// Shallow targets pull the camera further back (z -11) than deep ones (z -6).
 			if(zPosition < 3)

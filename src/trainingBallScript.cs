@@ -316,15 +316,15 @@ public class trainingBallScript : MonoBehaviour
 
                                         float tetha = Vector3.Angle(incomingVelocity, hLvector);
 
-                                        float velocity = incomingVelocity.sqrMagnitude;
+                                        float speedSquared = incomingVelocity.sqrMagnitude;
 
                                         // This is the range formula v² sin 2θ / g. It uses the
                                         // squared speed and a fixed 9.8 rather than g, so the
                                         // result is an estimate of how far ahead along the floor
                                         // direction the ball comes down next.
-                                        float ballHight = velocity * Mathf.Sin(2 * tetha * Mathf.Deg2Rad) / 9.8f;
+                                        float dropDistance = speedSquared * Mathf.Sin(2 * tetha * Mathf.Deg2Rad) / 9.8f;
 
-                                        ballpositionAISide = ballTransform.position + hLvector.normalized * ballHight;
+                                        ballpositionAISide = ballTransform.position + hLvector.normalized * dropDistance;
 
                                         /*offset for positioning*/
                                         if (ballpositionAISide.z <= 8f && seconddropflag == false)

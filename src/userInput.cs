@@ -198,14 +198,14 @@ public class userInput : MonoBehaviour
 								// perspective flips it.
 								if(endPointScreen.x >= startPointScreen.x){
 									if(endPoint.x < startPoint.x){
-									float constant=Mathf.Abs(startPoint.x - endPoint.x);
-									endPoint.x = startPoint.x+constant;
+									float offset=Mathf.Abs(startPoint.x - endPoint.x);
+									endPoint.x = startPoint.x+offset;
 									}
 								}
 								else{
 									if(endPoint.x > startPoint.x){
-									float constant=Mathf.Abs(startPoint.x - endPoint.x);
-									endPoint.x = startPoint.x-constant;
+									float offset=Mathf.Abs(startPoint.x - endPoint.x);
+									endPoint.x = startPoint.x-offset;
 									}
 								}
 							}
@@ -224,14 +224,14 @@ public class userInput : MonoBehaviour
 								
 									if(endPointScreen.x >= startPointScreen.x){
 										if(endPoint.x < startPoint.x){
-										float constant=Mathf.Abs(startPoint.x - endPoint.x);
-										endPoint.x = startPoint.x+constant;
+										float offset=Mathf.Abs(startPoint.x - endPoint.x);
+										endPoint.x = startPoint.x+offset;
 										}
 									}
 									else{
 										if(endPoint.x > startPoint.x){
-										float constant=Mathf.Abs(startPoint.x - endPoint.x);
-										endPoint.x = startPoint.x-constant;
+										float offset=Mathf.Abs(startPoint.x - endPoint.x);
+										endPoint.x = startPoint.x-offset;
 										}
 									}
 								
@@ -321,14 +321,14 @@ public class userInput : MonoBehaviour
 								
 								if(endPointScreen.x >= startPointScreen.x){
 									if(endPoint.x < startPoint.x){
-									float constant=Mathf.Abs(startPoint.x - endPoint.x);
-									endPoint.x = startPoint.x+constant;
+									float offset=Mathf.Abs(startPoint.x - endPoint.x);
+									endPoint.x = startPoint.x+offset;
 									}
 								}
 								else{
 									if(endPoint.x > startPoint.x){
-									float constant=Mathf.Abs(startPoint.x - endPoint.x);
-									endPoint.x = startPoint.x-constant;
+									float offset=Mathf.Abs(startPoint.x - endPoint.x);
+									endPoint.x = startPoint.x-offset;
 									}
 								}
 							}
@@ -347,14 +347,14 @@ public class userInput : MonoBehaviour
 								
 									if(endPointScreen.x >= startPointScreen.x){
 										if(endPoint.x < startPoint.x){
-										float constant=Mathf.Abs(startPoint.x - endPoint.x);
-										endPoint.x = startPoint.x+constant;
+										float offset=Mathf.Abs(startPoint.x - endPoint.x);
+										endPoint.x = startPoint.x+offset;
 										}
 									}
 									else{
 										if(endPoint.x > startPoint.x){
-										float constant=Mathf.Abs(startPoint.x - endPoint.x);
-										endPoint.x = startPoint.x-constant;
+										float offset=Mathf.Abs(startPoint.x - endPoint.x);
+										endPoint.x = startPoint.x-offset;
 										}
 									}
 								
@@ -559,17 +559,17 @@ public class userInput : MonoBehaviour
 			
 			// Target is on the floor plane at y 0.2, at depth zPoint, level with the ball's
 			// current x.
-			Vector3 newV1= new Vector3(gameplayBall.transform.position.x,0.2f, zPoint);
+			Vector3 floorTarget= new Vector3(gameplayBall.transform.position.x,0.2f, zPoint);
 			
-			float height1= Vector3.Distance( gameplayBall.transform.position, newV1);
+			float targetDistance= Vector3.Distance( gameplayBall.transform.position, floorTarget);
 			float yzAngle1=Vector3.Angle(Vector3.forward ,appliedDir);
 			// Sideways offset equals the distance times the tangent of the swipe's angle from
 			// forward.
-			float heightchange1= height1* Mathf.Tan(yzAngle1*Mathf.Deg2Rad);
+			float sideOffset= targetDistance* Mathf.Tan(yzAngle1*Mathf.Deg2Rad);
 			
 
 			if(appliedDir.x >= 0){
-			xposition=newV1+ Vector3.right* heightchange1;
+			xposition=floorTarget+ Vector3.right* sideOffset;
 			// The target x is clamped using limits relative to the ball's current x.
 			xpositionConstraintPVe= referencePointR - gameplayBall.transform.position.x;
 			xpositionConstraintNVe=gameplayBall.transform.position.x -referencePointL;
@@ -584,7 +584,7 @@ public class userInput : MonoBehaviour
 			
 			}
 			if(appliedDir.x < 0){
-			xposition=newV1- Vector3.right* heightchange1;
+			xposition=floorTarget- Vector3.right* sideOffset;
 			xpositionConstraintPVe= referencePointR- gameplayBall.transform.position.x;
 			xpositionConstraintNVe=gameplayBall.transform.position.x -referencePointL;
 			if(xposition.x <= -xpositionConstraintNVe){
@@ -599,10 +599,10 @@ public class userInput : MonoBehaviour
 		
 		
 		float balldistance= Vector3.Distance(gameplayBall.transform.position,xposition);
-		Vector3 v_temp=(xposition-gameplayBall.transform.position).normalized;
-		Vector3 xzVector=new Vector3(v_temp.x, 0,v_temp.z).normalized;
+		Vector3 targetDir=(xposition-gameplayBall.transform.position).normalized;
+		Vector3 xzVector=new Vector3(targetDir.x, 0,targetDir.z).normalized;
 		
-		float xzAngle=Vector3.Angle(v_temp, xzVector);
+		float xzAngle=Vector3.Angle(targetDir, xzVector);
 		
 		// Launch-speed formula for a range on an inclined line. The numerator is d·g·cos²θ and the
 		// denominator is sin(2α+θ)+sinθ, both with θ equal to xzAngle.
@@ -638,16 +638,16 @@ public class userInput : MonoBehaviour
 			
 		float numeratorRange=(playerHitvel.sqrMagnitude)*(Mathf.Sin((2*angleAlpha + xzAngle)*Mathf.Deg2Rad) + Mathf.Sin(xzAngle*Mathf.Deg2Rad));
 		float denominatorRange= Mathf.Abs(Physics.gravity.y) * (Mathf.Cos(xzAngle *Mathf.Deg2Rad)*Mathf.Cos(xzAngle*Mathf.Deg2Rad));
-		float height = numeratorRange/denominatorRange;
+		float range = numeratorRange/denominatorRange;
 			
-		Vector3 hitpoint= currentposition + (appliedDir.normalized)*(height);
+		Vector3 hitpoint= currentposition + (appliedDir.normalized)*(range);
 		
-		float numeratorAI1=Mathf.Sin(Mathf.Deg2Rad*angleAlpha)*Mathf.Sin(angleAlpha*Mathf.Deg2Rad);
+		float sinSquaredAlpha=Mathf.Sin(Mathf.Deg2Rad*angleAlpha)*Mathf.Sin(angleAlpha*Mathf.Deg2Rad);
 		// Vertical speed at y 0.2 follows from energy conservation: sqrt(v²·sin²α + 2g·(y−0.2)).
-		float numeratorAI2=Mathf.Sqrt(playerHitvel.sqrMagnitude*numeratorAI1+ 2*Mathf.Abs(Physics.gravity.y)*(currentposition.y-0.2f));
+		float verticalSpeed=Mathf.Sqrt(playerHitvel.sqrMagnitude*sinSquaredAlpha+ 2*Mathf.Abs(Physics.gravity.y)*(currentposition.y-0.2f));
 		
 		
-		Vector3 AIvel= new Vector3(playerHitvel.x, numeratorAI2,playerHitvel.z);
+		Vector3 AIvel= new Vector3(playerHitvel.x, verticalSpeed,playerHitvel.z);
 		
 		if(AIController.instance !=null){
 			aimovement(AIvel, hitpoint);
@@ -673,8 +673,8 @@ public class userInput : MonoBehaviour
 	
 	void aimovement(Vector3 vlvector, Vector3 balldropPos){
 		
-				Vector3 upVector= new Vector3(vlvector.x, 0, vlvector.z );	
-				float angle=Vector3.Angle(vlvector, upVector);
+				Vector3 horizontalVector= new Vector3(vlvector.x, 0, vlvector.z );	
+				float angle=Vector3.Angle(vlvector, horizontalVector);
 				if(AIController.instance !=null && AIController.instance.selectedhitPosUserInput.Count !=0
 					&& AIController.instance.selectedhitTimeUserInput.Count !=0){
 					AIController.instance.selectedhitPosUserInput.Clear();
@@ -687,20 +687,20 @@ public class userInput : MonoBehaviour
 				
 				// Peak rise height v²/2g. The division is by a negative g, so it is negated to
 				// come out positive.
-				float constant=-((upVmagnitude * upVmagnitude)/( 2*Physics.gravity.y));
+				float peakHeight=-((upVmagnitude * upVmagnitude)/( 2*Physics.gravity.y));
 				for(int i=0 ; i <expectedHightPosAI.Length;i++){
 					// Heights are assumed to be in ascending order. The loop stops at the first
 					// one the ball cannot reach.
-					if(expectedHightPosAI[i] < constant){
+					if(expectedHightPosAI[i] < peakHeight){
 						
-						float real =Mathf.Sqrt(upVmagnitude * upVmagnitude + 2*Mathf.Abs(Physics.gravity.y) * expectedHightPosAI[i] );
-						float numerator=Mathf.Abs(upVmagnitude - real);
+						float root =Mathf.Sqrt(upVmagnitude * upVmagnitude + 2*Mathf.Abs(Physics.gravity.y) * expectedHightPosAI[i] );
+						float numerator=Mathf.Abs(upVmagnitude - root);
 						float denominator = Physics.gravity.y;
 						float time = Mathf.Abs(numerator / denominator);
-						float distance=upVector.magnitude * time;
+						float distance=horizontalVector.magnitude * time;
 						
 								
-						Vector3 hitPos= balldropPos + (upVector.normalized)*distance;
+						Vector3 hitPos= balldropPos + (horizontalVector.normalized)*distance;
 						hitPos=new Vector3(hitPos.x,expectedHightPosAI[i],hitPos.z);
 						hitPosAI[i]=hitPos;
 						hitTimeAI[i]=(time + requiredTime);

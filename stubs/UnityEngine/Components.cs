@@ -9,8 +9,7 @@ namespace UnityEngine
 
         // The first enabled camera on an active scene object tagged "MainCamera".
         public static Camera main =>
-            Engine.objects.Where(g => !g.isAsset && !g.destroyed && g.activeInHierarchy && g.tag == "MainCamera")
-                .SelectMany(g => g.components.OfType<Camera>()).FirstOrDefault(c => c.enabled);
+            GameObject.Live.Where(g => g.tag == "MainCamera").SelectMany(g => g.components.OfType<Camera>()).FirstOrDefault(c => c.enabled);
 
         public float aspect => Screen.height == 0 ? 1f : (float)Screen.width / Screen.height;
 

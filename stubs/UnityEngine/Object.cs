@@ -131,7 +131,8 @@ namespace UnityEngine
         public Camera camera => GetComponent<Camera>();
         public Collider collider => GetComponent<Collider>();
 
-        static IEnumerable<GameObject> Live => Engine.objects.Where(g => !g.isAsset && !g.destroyed && g.activeInHierarchy).ToArray();
+        // Active scene objects; prefabs and destroyed objects are left out.
+        internal static IEnumerable<GameObject> Live => Engine.objects.Where(g => !g.isAsset && !g.destroyed && g.activeInHierarchy);
 
         public static GameObject Find(string name)
         {

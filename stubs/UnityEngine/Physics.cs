@@ -96,8 +96,7 @@ namespace UnityEngine
         internal static void Reset() { gravity = DefaultGravity; touching.Clear(); }
 
         static IEnumerable<T> Live<T>() where T : Component =>
-            Engine.objects.Where(g => !g.isAsset && !g.destroyed && g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<T>()).ToArray();
+            GameObject.Live.SelectMany(g => g.components.OfType<T>()).ToArray();
 
         // One fixed step: move the bodies, then report new trigger overlaps and contacts.
         internal static void Step(float dt)
